@@ -21,9 +21,7 @@ public class CharacterUIController : MonoBehaviour
         if (characterImage == null) return;
 
         characterImage.sprite = sprite;
-        // The Image stays disabled while its GameObject is activated, so the sprite is stored but
-        // not drawn.
-        characterImage.enabled = false;
+        characterImage.enabled = true;
         characterImage.color = Color.white;
         characterImage.preserveAspect = true;
         characterImage.gameObject.SetActive(true);

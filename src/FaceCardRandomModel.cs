@@ -9,10 +9,10 @@ public class FaceCardRandomModel : MonoBehaviour
     [SerializeField] private GameObject muszlaFaceGO;
 
     /// <summary>
-    /// These are the library keys used for random cards; certain cards use "Hawajskie" for the
-    /// Hawajska mask.
+    /// These are the library keys used for random cards; like certain cards, they use "Hawajskie"
+    /// for the Hawajska mask.
     /// </summary>
-    private static readonly string[] libraryKeys = { "Ciou", "Hawajska", "Muszla", "Demon" };
+    private static readonly string[] libraryKeys = { "Ciou", "Hawajskie", "Muszla", "Demon" };
 
     /// <summary>
     /// One of the four models is picked with equal chance, regardless of the day's mandatory mask.

@@ -67,6 +67,7 @@ public class FaceQueueManager : MonoBehaviour
     /// </summary>
     private void HandleDayStarted(int dayNumber)
     {
+        dayStartedReceived = true;
         int total = GameManager.I.PeoplePlannedToday;
         int certainCount = Mathf.Clamp(GameManager.I.CertainPeopleToday, 0, total);
 

@@ -56,6 +56,7 @@ public class PersonSpriteSelector : MonoBehaviour
             return;
         }
 
+        person.maska = currentFaceCard.GetComponent<FaceCardInfo>().setKeyUsed;
         currentFaceCard.SetActive(true);
         ui.ShowFaceCard(currentFaceCard.transform);
     }
