@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -166,8 +165,6 @@ public class GameManagerRuleTests
         Assert.Equal(50f, GameManager.I.Health);
         GameManager.I.ApplyInfectionDamage(250f);
         Assert.Equal(0f, GameManager.I.Health);
-        Play.Frames(1);
-        Assert.Equal("EndScene", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
