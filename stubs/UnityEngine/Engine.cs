@@ -28,7 +28,9 @@ namespace UnityEngine
             Input.down.UnionWith(pressed);
             pressed.Clear();
 
-            foreach (var b in Behaviours())
+            // Behaviours made during this frame start in the next one, so one list serves both passes.
+            var behaviours = GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+            foreach (var b in behaviours)
             {
                 if (!b.started && Running(b))
                 {
@@ -36,7 +38,7 @@ namespace UnityEngine
                     b.Send("Start");
                 }
             }
-            foreach (var b in Behaviours())
+            foreach (var b in behaviours)
             {
                 if (b.started && Running(b)) b.Send("Update");
             }
@@ -63,8 +65,6 @@ namespace UnityEngine
             Time.timeScale = 1f;
             SceneManager.active = default;
         }
-
-        private static List<MonoBehaviour> Behaviours() => GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 
         private static bool Running(MonoBehaviour b) => b && b.enabled && b.gameObject.activeInHierarchy;
 
