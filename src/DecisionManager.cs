@@ -6,7 +6,7 @@ public class DecisionManager : MonoBehaviour
 
     public void OnYes()
     {
-        var p = spawner.GetCurrentPersonPerson();
+        var p = spawner.GetCurrentPerson();
         if (p != null)
         {
             // ✅ tu jest reakcja na "przyjęcie" osoby
@@ -29,7 +29,7 @@ public class DecisionManager : MonoBehaviour
 
     public void OnNo()
     {
-        var p = spawner.GetCurrentPersonPerson();
+        var p = spawner.GetCurrentPerson();
         if (p != null && GameManager.I != null)
         {
             // ✅ błąd jeżeli odrzucasz osobę w dobrej masce

@@ -37,7 +37,7 @@ public class PersonSpawner : MonoBehaviour
         currentPerson.GetComponent<PersonSpriteSelector>().RandomizeAndApply();
     }
 
-    public Person GetCurrentPersonPerson()
+    public Person GetCurrentPerson()
     {
         return currentPerson != null ? currentPerson.GetComponent<Person>() : null;
     }

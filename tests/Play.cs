@@ -29,7 +29,7 @@ internal static class Play
 
     public static T Find<T>() where T : Object => Object.FindFirstObjectByType<T>();
 
-    public static Person Current => Find<DecisionManager>().spawner.GetCurrentPersonPerson();
+    public static Person Current => Find<DecisionManager>().spawner.GetCurrentPerson();
 
     public static Transform Card => Find<CharacterUIController>().characterImage.transform.GetChild(0);
 
