@@ -9,7 +9,7 @@ public class DecisionManager : MonoBehaviour
         var p = spawner.GetCurrentPerson();
         if (p != null)
         {
-            // ✅ tu jest reakcja na "przyjęcie" osoby
+            // tu jest reakcja na "przyjęcie" osoby
             if (GameManager.I != null)
             {
                 // Acceptance is counted before damage is applied, so a game over caused by damage
@@ -32,7 +32,7 @@ public class DecisionManager : MonoBehaviour
         var p = spawner.GetCurrentPerson();
         if (p != null && GameManager.I != null)
         {
-            // ✅ błąd jeżeli odrzucasz osobę w dobrej masce
+            // błąd jeżeli odrzucasz osobę w dobrej masce
             string required = GameManager.I.MandatoryMaskToday.ToString();
             if (p.maska == required)
             {

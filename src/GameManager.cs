@@ -146,7 +146,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    // ✅ rejestr akceptacji (wywoływane tylko przez YES)
+    // rejestr akceptacji (wywoływane tylko przez YES)
     public void RegisterAccepted(string personMaskKey)
     {
         AcceptedToday++;
@@ -161,7 +161,7 @@ public class GameManager : MonoBehaviour
         FireStateChanged();
     }
 
-    // ✅ zdrowie leci GLOBALNIE za zakażenie (0–100 w dół)
+    // zdrowie leci GLOBALNIE za zakażenie (0–100 w dół)
     public void ApplyInfectionDamage(float infectionPercent, string source = "Person")
     {
         // Damage is clamped to 0..100, and health is then clamped to 0..100 as well, even when
